@@ -176,6 +176,7 @@ namespace UnityEngine
             }
             go.destroyed = true;
             objects.Remove(go);
+            go.transform.parent = null;
             foreach (Transform child in go.transform.children.ToArray())
                 Destroy(child.gameObject, 0);
         }
