@@ -67,7 +67,10 @@ public class JobTests : Play
     {
         Load("Scene001", (3, 1));
         Assert.Equal((Vector3)GC.sc.zeropos, GC.sc.myparts[0].transform.position);
-        for (int i = 0; i < 7; i++)
+        // A bullet up an empty column joins at the top row, and a part is born.
+        Click("TouchBar3", 1.5f);
+        Assert.Equal(3, GC.sc.myparts.Count);
+        for (int i = 0; i < 5; i++)
         {
             GC.sc.CreatePart();
             GC.sc.PartsMove();
