@@ -132,30 +132,28 @@ public class SnakeController : MonoBehaviour {
 
     //行匹配：在rc所在行中查找含rc.x且含pattern的连续同色段，src取其起止列
     public bool MatchRow(Vector2 rc, int colorid, string pattern, ref Vector2 src) {
-        string cells = string.Empty;//行内每格的匹配标记
-        Vector2 cellrc = rc;
-        for (int i = 0; i < totalrow; i++) {//遍历该行
-            cellrc.x = i;
-            SnakePart part = GetPartByRC(cellrc, myparts);
-            cells += (part != null && part.ColorMatch(colorid)) ? "1" : "0";
-        }
-        return MatchRun(cells, (int)rc.x, pattern, ref src);
+        return MatchLine(rc, colorid, pattern, ref src, true);
     }
 
     //列匹配：在rc所在列中查找含rc.y且含pattern的连续同色段，src取其起止行
     public bool MatchCol(Vector2 rc, int colorid, string pattern, ref Vector2 src) {
-        string cells = string.Empty;//列内每格的匹配标记
+        return MatchLine(rc, colorid, pattern, ref src, false);
+    }
+
+    //逐格标记该行（列）的匹配情况，取得包含rc的连续"1"段，含pattern时写入起止下标
+    bool MatchLine(Vector2 rc, int colorid, string pattern, ref Vector2 src, bool isrow) {
+        string cells = string.Empty;//每格的匹配标记
         Vector2 cellrc = rc;
-        for (int i = 0; i < totalcol; i++) {//遍历该列
-            cellrc.y = i;
+        for (int i = 0; i < (isrow ? totalrow : totalcol); i++) {//遍历该行（列）
+            if (isrow) {
+                cellrc.x = i;
+            } else {
+                cellrc.y = i;
+            }
             SnakePart part = GetPartByRC(cellrc, myparts);
             cells += (part != null && part.ColorMatch(colorid)) ? "1" : "0";
         }
-        return MatchRun(cells, (int)rc.y, pattern, ref src);
-    }
-
-    //取得包含index的连续"1"段，含pattern时写入起止下标
-    bool MatchRun(string cells, int index, string pattern, ref Vector2 src) {
+        int index = (int)(isrow ? rc.x : rc.y);
         if (cells[index] != '1') {//该格不匹配，不存在包含它的连续段
             return false;
         }

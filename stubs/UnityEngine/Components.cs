@@ -79,12 +79,12 @@ namespace UnityEngine
 
         internal void Advance()
         {
-            if (!playing || (time += Time.deltaTime) < clips.Find(clip => clip.name == current).length)
+            var clip = clips.Find(each => each.name == current);
+            if (!playing || (time += Time.deltaTime) < clip.length)
                 return;
             playing = false;
-            string message = clips.Find(clip => clip.name == current).message;
-            if (message != null)
-                Host.Send(gameObject, message);
+            if (clip.message != null)
+                Host.Send(gameObject, clip.message);
         }
     }
 

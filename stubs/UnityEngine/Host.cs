@@ -15,7 +15,7 @@ namespace UnityEngine
     public static class Host
     {
         public const float frame = 1f / 60;
-        public static double time { get; private set; }
+        internal static double time;
         internal static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> starting = new List<MonoBehaviour>();
         static readonly List<(Action action, double at, MonoBehaviour owner)> timers = new List<(Action, double, MonoBehaviour)>();
