@@ -245,8 +245,9 @@ public static class Scenes
         for (int i = 0; i < 10; i++)
         {
             var effect = Make("Effect" + i, null, 0, 0);
-            effect.AddComponent<SelfDestroy>().needdestroy = true;
-            effect.GetComponent<SelfDestroy>().mydelaytime = 1;
+            var destroy = effect.AddComponent<SelfDestroy>();
+            destroy.needdestroy = true;
+            destroy.mydelaytime = 1;
             Make("word", effect, 0, 0).AddComponent<TextMesh>();
             part.destroyeffect[i] = Host.Prefab(effect);
         }
