@@ -103,8 +103,8 @@ public static class Scenes
         ui.rvbutton = Button("RewardVedio", null, 2, -4, UI.ButtonType.RewardVedio).gameObject;
         ui.startbutton = Button("Start", null, 0, -4, UI.ButtonType.Start).gameObject;
         ui.startbutton.SetActive(false);
-        // The logo snake: three rows of seven, each part next to the one before, the head first; the
-        // waypoints hold their places, as the scene keeps them.
+        // The logo snake: three rows of seven, each part next to the one before, the head first;
+        // MainUIGC records the waypoints from the parts.
         ui.snakeparts = new GameObject[21];
         ui.targetpos = new Vector3[21];
         for (int i = 0; i < 21; i++)
@@ -113,7 +113,6 @@ public static class Scenes
             var part = Make("Logo" + i, null, row % 2 == 0 ? 3 - col : col - 3, 3 - row, i == 0 ? "logohead" : "logobody");
             part.AddComponent<LogoMove>().ishead = i == 0;
             ui.snakeparts[i] = part;
-            ui.targetpos[i] = part.transform.position;
         }
     }
 

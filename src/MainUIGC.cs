@@ -82,7 +82,7 @@ public class MainUIGC : MonoBehaviour
         for (int i = 0; i < 21; i++)
         {
             snakeparts[i].GetComponent<LogoMove>().mytargetpos = targetpos[i] = snakeparts[i].transform.position; 
-            snakeparts[i].transform.position = targetpos[20];
+            snakeparts[i].transform.position = snakeparts[20].transform.position;
             snakeparts[i].SetActive(false);
         }
     }

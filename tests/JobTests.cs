@@ -13,6 +13,7 @@ public class JobTests : Play
         Load("MainScene", (0, 120), (1, 7), (2, 2));
         MainUIGC ui = MainUIGC.mgc;
         Assert.Equal(("120", "7", "Level 3"), (ui.archieveword.text, ui.TBword.text, ui.levelword.text));
+        Assert.All(ui.snakeparts, part => Assert.Equal(ui.targetpos[20], part.transform.position));
         Host.Run(1);
         Assert.InRange(ui.snakeparts.Count(part => part.activeSelf), 9, 11);
         Assert.False(ui.startbutton.activeSelf);
