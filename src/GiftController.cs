@@ -29,8 +29,8 @@ public class GiftController : MonoBehaviour
         colornums[colorid]++;
         GiftStarColorSet();
         StarWordsSet();
-        // The check is == 3, so the gift fires once; the count stays 3 until the coroutine resets
-        // it one second later.
+        // The check is == 3, so the gift fires once; the coroutine takes those three off one
+        // second later, keeping any piece collected meanwhile.
         if (colornums[colorid]==3)
         {
             effects[colorid].SetActive(true);
@@ -82,7 +82,7 @@ public class GiftController : MonoBehaviour
     IEnumerator RevertGiftIcon(int colorid)
     {
         yield return new WaitForSeconds(1.0f);
-        colornums[colorid] = 0;
+        colornums[colorid] -= 3;
         StarWordsSet();
     }
 

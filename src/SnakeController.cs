@@ -103,8 +103,9 @@ public class SnakeController : MonoBehaviour {
 
     //子弹向前
     public void BulletsMoveAhead() {
-        for (int i = 0; i < bullets.Count; i++) {//循环枚举
-            bullets[i].BulletsMoveAhead();//移动每个单位
+        // A landing bullet removes itself from bullets, so the pass runs over a copy.
+        foreach (SnakePart bullet in bullets.ToArray()) {//循环枚举
+            bullet.BulletsMoveAhead();//移动每个单位
         }
     }
 
