@@ -390,6 +390,8 @@ public class GC : MonoBehaviour
         
         // Waits for the break animations before spawning, moving and rechecking game over.
         yield return new WaitForSeconds(delaytimeforelim);
+        // A second landing's wait may end after the first already ended the game.
+        if (currentstate == State.Over) yield break;
         sc.CreatePart();
         sc.PartsMove();
         SwitchState(State.Runing);

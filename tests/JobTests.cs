@@ -217,7 +217,8 @@ public class JobTests : Play
         GC.sc.PartsMove();
         GC.sc.myparts.ForEach(part => part.colorid = 4);
         Host.Run(1);
-        Click("TouchBar0", 1);
+        Click("TouchBar0", 0);
+        Click("TouchBar1", 1);
         Assert.Equal(GC.State.Over, GC.gc.currentstate);
         Assert.True(GC.gc.alarm.activeSelf);
         Host.Run(0.5f);
