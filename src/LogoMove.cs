@@ -50,7 +50,7 @@ public class LogoMove : MonoBehaviour
                     transform.rotation = Quaternion.Euler(new Vector3(0, 0, -90));
                 }
             }
-            transform.position = Vector3.MoveTowards(transform.position, temppos, (25) * Time.deltaTime);
+            transform.position = Vector3.MoveTowards(transform.position, temppos, 25 * Time.deltaTime);
         }
         if (transform.position == temppos)
         {

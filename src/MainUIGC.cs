@@ -23,7 +23,7 @@ public class MainUIGC : MonoBehaviour
     private void Awake()
     {
         // Set in Awake so LogoMove.Start can read targetpos.
-        mgc = base.GetComponentInChildren<MainUIGC>();
+        mgc = GetComponentInChildren<MainUIGC>();
     }
 
     // Start is called before the first frame update

@@ -197,14 +197,14 @@ public class SnakePart : MonoBehaviour {
 	}
 
 	public void RefreshColor(){
-		colorid = UnityEngine.Random.Range (0, GC.gc.colornum);
-		subcolorid = UnityEngine.Random.Range (0, GC.gc.colornum);
+		colorid = Random.Range (0, GC.gc.colornum);
+		subcolorid = Random.Range (0, GC.gc.colornum);
 		ColorTypeSet (colorid, subcolorid);
 	}
 
 	public void PartsMoveAhead(){
 		//本质上通过rc、索引值给parts定位而不改变parts排序，排序只会改变索引值
-		RC.y = Mathf.CeilToInt((partnum / GC.sc.totalrow));
+		RC.y = Mathf.CeilToInt(partnum / GC.sc.totalrow);
 		RC.x = IsEven(RC.y) ? partnum % GC.sc.totalrow
 			: GC.sc.totalrow - 1 - partnum % GC.sc.totalrow;
 		// The assignment inside the test recomputes targetpos from the new RC before comparing, so
@@ -364,12 +364,12 @@ public class SnakePart : MonoBehaviour {
 		GC.gc.GainArchieveMath(EffectWordSet(destroyeffect));
 		if(spritetype == SpriteType.Row) {
 			RowMath ();
-			Vector2 effectpos = (Vector2)transform.position;
+			Vector2 effectpos = transform.position;
 			effectpos.x = 0;	//左边起爆行分裂的在0位开始
 			Instantiate (destroyeffect [6], effectpos, Quaternion.identity);
 		}
 		else if (spritetype == SpriteType.Col) {
-			Vector2 effectpos = (Vector2)transform.position;
+			Vector2 effectpos = transform.position;
 			effectpos.y = 0;	//下边起爆列分裂的在0位开始
 			ColMath ();
 			Instantiate (destroyeffect [7], effectpos, Quaternion.identity);
