@@ -46,7 +46,7 @@ public class SnakeController : MonoBehaviour {
         newpart.subcolorid = Random.Range(0, GC.gc.colornum);//随机获取侧面颜色组
 
         //以colorrate概率随机获得不同的部件类型
-        newpart.defaulttype = (SnakePart.SpriteType)(((Random.Range(0, 100) < GC.gc.colorrate)) ? 1 : 0);
+        newpart.defaulttype = Random.Range(0, 100) < GC.gc.colorrate ? SnakePart.SpriteType.Eat : SnakePart.SpriteType.Common;
         myparts.Add(newpart);//在蛇体部件列表中存入部件
         newpart.transform.parent = transform;//放置部件在合理的父物体下
 

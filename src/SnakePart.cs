@@ -175,9 +175,9 @@ public class SnakePart : MonoBehaviour {
 	}
 
 	public void FaceChange(){
-		// Facing follows the column parity used in PartsMoveAhead: even columns face Right (2),
-		// odd columns face Left (0). Up and Down are never picked here.
-		movedir = (MoveDir)(IsEven(RC.y) ? 2 : 0);
+		// Facing follows the column parity used in PartsMoveAhead: even columns face Right, odd
+		// columns face Left. Up and Down are never picked here.
+		movedir = IsEven(RC.y) ? MoveDir.Right : MoveDir.Left;
 		switch (movedir) {
 		case MoveDir.Left:
 			transform.rotation = Quaternion.Euler (new Vector3 (180, 0, 180));
@@ -418,8 +418,8 @@ public class SnakePart : MonoBehaviour {
 	int EffectWordSet(GameObject[] deffects){
 		int achievenum = 0;
 		GameObject effects = deffects [5];
-		// Enum values below 5 (Common through EatHead) score 10. Row, Col and Ever score 50.
-		achievenum = (int)spritetype < 5 ? 10 : 50;
+		// Types before Row (Common through EatHead) score 10. Row, Col and Ever score 50.
+		achievenum = spritetype < SpriteType.Row ? 10 : 50;
 		if (spritetype == SpriteType.Ever) {
 			effects = Instantiate (deffects [5], transform.position, Quaternion.identity);
 		}
