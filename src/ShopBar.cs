@@ -119,25 +119,25 @@ public class ShopBar : MonoBehaviour
                 GC.gc.SwitchState(GC.State.Wait);
                 break;
             case ShopBarType.Color:
-                List<int> templist1 = new List<int>();
+                List<int> colorids = new List<int>();
 
                 for (int i = 0; i < GC.sc.myparts.Count; i++)
                 {
                     // Collects at most six distinct colours among the parts, then breaks every
                     // part of one picked at random.
-                    if (templist1.Count == 6)
+                    if (colorids.Count == 6)
                     {
                         break;
                     }
-                    else if (!templist1.Contains(GC.sc.myparts[i].colorid))
+                    else if (!colorids.Contains(GC.sc.myparts[i].colorid))
                     {
-                        templist1.Add(GC.sc.myparts[i].colorid);
+                        colorids.Add(GC.sc.myparts[i].colorid);
                     }
                 }
-                num = Random.Range(0, templist1.Count);
+                num = Random.Range(0, colorids.Count);
                 for (int i = 0; i < GC.sc.myparts.Count; i++)
                 {
-                    if (GC.sc.myparts[i].colorid == templist1[num])
+                    if (GC.sc.myparts[i].colorid == colorids[num])
                     {
                         GC.sc.myparts[i].StateSwitch(SnakePart.State.PartBreak);
                     }
